@@ -1,0 +1,24 @@
+using EscapeSystem;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Applies one colour to all listed NGUI 2D sprites; null list or entries are skipped.
+/// </summary>
+[ExecuteInEditMode]
+public class NGUIChildColor : MonoBehaviour {
+	[SerializeField] List<UI2DSprite> childs;
+
+	public void SetColor(float r, float g, float b, float a) {
+		SetColor(new Color(r, g, b, a)); 
+	}
+
+	public void SetColor(Color color) {
+		if (childs == null) { return; }
+		for (int i = 0; i < childs.Count; i++) {
+			if(childs[i] != null) {
+				childs[i].color = color;
+			}
+		}
+	}
+}
