@@ -1,4 +1,3 @@
-using NSClient;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

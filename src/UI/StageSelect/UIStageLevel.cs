@@ -1,11 +1,9 @@
 using EscapeSystem;
 using Malee;
-using MyMenu;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 

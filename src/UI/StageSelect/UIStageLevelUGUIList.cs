@@ -1,6 +1,3 @@
-using EasyButton;
-using EatReward;
-using MyMenu;
 using System;
 using EscapeSystem;
 using Malee;
