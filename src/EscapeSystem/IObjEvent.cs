@@ -1,0 +1,12 @@
+namespace EscapeSystem
+{
+    /// <summary>
+    /// タップできるオブジェクトのイベント (BgObjEvent, UpObjEvent): CameraController.Touch calls
+    /// ButtonDown then ButtonUp.
+    /// </summary>
+    public interface IObjEvent
+    {
+        void ButtonDown();
+        void ButtonUp();
+    }
+}
