@@ -17,11 +17,11 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Sets both states at once: shown or hidden, and input on or off.
+		/// Sets both states at once: input locked or not, and shown or hidden.
 		/// </summary>
-		public void SetActive(bool isactive, bool isinput) {
+		public void SetActive(bool islock, bool isactive) {
+			enabled = !islock;
 			IsActive = isactive;
-			enabled = isinput;
 		}
 
 		/// <summary>
