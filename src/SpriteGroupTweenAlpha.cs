@@ -49,10 +49,8 @@ public class SpriteGroupTweenAlpha : MonoBehaviour {
 				isdelay = true;
 				delaytime = Time.realtimeSinceStartup + delay;
 			}
-			// delaytime already includes delay, so the tween actually waits about twice delay
-			// before starting: delay 1 at t=10 starts after t=12.
 			float diff = Time.realtimeSinceStartup - delaytime;
-			if (diff <= delay) {
+			if (diff <= 0.0f) {
 				return;
 			}
 		}

@@ -1,3 +1,4 @@
+using EscapeSystem;
 using UI;
 using UnityEngine;
 
@@ -15,13 +16,17 @@ namespace Example.Scenes
 			var window = Build.Get<UITextWindow>(ending, "textwindow");
 			Build.Set(window, "data", Build.Text);
 			Build.Button(window.gameObject, window.Next);
+			// The gui animation brings the buttons in: its end event shows their panel.
 			var gui = Build.Get<Animator>(ending, "gui");
-			Build.Clip(gui, "show", 1f);
-			Build.Button("review", gui.transform, ending.OnReview);
-			Build.Button("notreview", gui.transform, ending.OnNotReview);
-			Build.Button("home", gui.transform, ending.OnHome);
-			Build.Button("select", gui.transform, ending.OnSelect);
-			Build.Button("mail", gui.transform, ending.OnMail);
+			var panel = Build.Obj("panel", gui.transform);
+			Build.Clip(gui, "show", 1f, "OnEvent");
+			Build.On(Build.Add<AddEventDelegate>(gui.gameObject), "events", () => panel.SetActive(true));
+			Build.Button("review", panel.transform, ending.OnReview);
+			Build.Button("notreview", panel.transform, ending.OnNotReview);
+			Build.Button("home", panel.transform, ending.OnHome);
+			Build.Button("select", panel.transform, ending.OnSelect);
+			Build.Button("mail", panel.transform, ending.OnMail);
+			panel.SetActive(false);
 		}
 	}
 }

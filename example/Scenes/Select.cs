@@ -4,12 +4,13 @@ using UnityEngine;
 
 namespace Example.Scenes
 {
-	/// <summary>The uGUI stage select (Select): eight levels (level1 … level8) and home.</summary>
+	/// <summary>The uGUI stage select (Select): eight levels (level1 … level8), home, the interstitial ad object.</summary>
 	public static class SelectScene
 	{
 		public static void Load()
 		{
 			Build.Sounds("btn");
+			Build.Add<AdInterstitial>("adinterstitial");
 			var select = Build.Add<UIStageSelectUGUI>("StageSelect");
 			var levels = Build.List<UIStageLevelUGUI>(select, "buttons", Enumerable.Range(1, 8).Select(i => "level" + i).ToArray());
 			foreach (var level in levels)

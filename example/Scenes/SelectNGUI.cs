@@ -4,13 +4,14 @@ using UnityEngine;
 
 namespace Example.Scenes
 {
-	/// <summary>The NGUI stage select (SelectNGUI): a grid of levels made from one template (level#1 … level#8), home.</summary>
+	/// <summary>The NGUI stage select (SelectNGUI): a grid of levels made from one template (level#1 … level#8), home, the interstitial ad object.</summary>
 	public static class SelectNGUIScene
 	{
 		public static void Load()
 		{
 			Build.Sounds("btn_move");
 			Build.Sound("op_end", 60f);
+			Build.Add<AdInterstitial>("adinterstitial");
 			var select = Build.Add<UIStageSelect>("StageSelect");
 			var grid = Build.Add<UIGrid>("grid", select.transform);
 			var level = Build.Add<UIStageLevel>("level", grid.transform);

@@ -89,6 +89,9 @@ public class UIGrid : MonoBehaviour
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f, cellHeight = 200f;
 	public int maxPerLine;
+	public bool repositionNow;
+
+	void Update() { if (repositionNow) { repositionNow = false; Reposition(); } }
 
 	public void AddChild(Transform trans) { trans.parent = transform; }
 
@@ -123,7 +126,6 @@ public class UIDragDropItem : MonoBehaviour
 	{
 		if (mDragging) return;
 		mTrans = transform;
-		mDragging = true;
 		OnDragDropStart();
 	}
 
@@ -136,15 +138,16 @@ public class UIDragDropItem : MonoBehaviour
 		OnDragDropRelease(surface);
 	}
 
-	protected virtual void OnDragDropStart() { }
+	/// <summary>A drag goes on only once this has run (NGUI's start takes the touch here).</summary>
+	protected virtual void OnDragDropStart() { mDragging = true; }
 
 	protected virtual void OnDragDropMove(Vector2 delta) { mTrans.localPosition += (Vector3)delta; }
 
-	/// <summary>An item in a grid goes back to its cell.</summary>
+	/// <summary>An item in a grid goes back to its cell at the grid's next Update.</summary>
 	protected virtual void OnDragDropRelease(GameObject surface)
 	{
 		UIGrid grid = mTrans.parent != null ? mTrans.parent.GetComponent<UIGrid>() : null;
-		if (grid != null) grid.Reposition();
+		if (grid != null) grid.repositionNow = true;
 	}
 }
 

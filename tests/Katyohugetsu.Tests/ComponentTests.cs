@@ -1,0 +1,160 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Example;
+using Example.Scenes;
+using StageExtension;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Katyohugetsu.Tests
+{
+	public class ComponentTests
+	{
+		/// <summary>A game on a fresh data folder at a scene of the test's own, built by loader.</summary>
+		public static Game Scene(System.Action loader)
+		{
+			var game = new Game(Directory.CreateTempSubdirectory().FullName, (System.Action<string>)null);
+			game.Register("Parts", loader);
+			game.Load("Parts");
+			return game;
+		}
+
+		public static List<string> Run(Game game, params string[] commands) { return commands.SelectMany(game.Run).ToList(); }
+
+		static SpriteRenderer[] Sprites(Component owner, string field, params string[] names)
+		{
+			var sprites = names.Select(n => Build.Obj(n, owner.transform).AddComponent<SpriteRenderer>()).ToArray();
+			Build.Set(owner, field, sprites.ToList());
+			return sprites;
+		}
+
+		[Fact]
+		public void SpriteGroupPassesItsAnimatedAlphaToEverySpriteAndListener()
+		{
+			SpriteGroup group = null;
+			SpriteRenderer[] sprites = null;
+			var heard = new List<float>();
+			var game = Scene(() =>
+			{
+				group = Build.Add<SpriteGroup>("group");
+				Build.Set(group, "animatype", SpriteGroup.Type.Alpha);
+				sprites = Sprites(group, "groups", "a", "b");
+				Build.Get<ChangeAlpha>(group, "OnChangeAlpha").AddPersistentListener(heard.Add);
+			});
+			Build.Set(group, "alpha", 0.25f);
+			game.Run("wait 0.04");
+			Assert.All(sprites, s => Assert.Equal(0.25f, s.color.a));
+			Assert.Equal(0.25f, heard.Last());
+		}
+
+		[Fact]
+		public void SpriteGroupTweenAlphaFadesAfterItsDelayAndFinishesOnce()
+		{
+			SpriteGroupTweenAlpha tween = null;
+			SpriteRenderer[] sprites = null;
+			int finished = 0;
+			var game = Scene(() =>
+			{
+				tween = Build.Add<SpriteGroupTweenAlpha>("fade");
+				Build.Set(tween, "_to", 1f);
+				tween.delay = 0.5f;
+				tween.enabled = false;
+				sprites = Sprites(tween, "tween_groups", "a", "b");
+				Build.On(tween, "OnFinish", () => finished++);
+			});
+			tween.Play();
+			game.Run("wait 1");
+			Assert.InRange(sprites[0].color.a, 0.4f, 0.6f);
+			game.Run("wait 1");
+			Assert.All(sprites, s => Assert.Equal(1f, s.color.a));
+			Assert.Equal(1, finished);
+			Assert.False(tween.IsPlaying);
+		}
+
+		[Fact]
+		public void EnableInChildFollowsItsImage()
+		{
+			Image self = null;
+			var game = Scene(() => self = Build.Get<Image>(Build.Add<EnableInChild>("button"), "self"));
+			self.enabled = false;
+			game.Run("wait 0.04");
+			Assert.False(Host.Find("child").GetComponent<TextMeshProUGUI>().enabled);
+		}
+
+		[Fact]
+		public void FrontAndBackTurnsOnTapAndShowsItsFrontWhenEnabledAgain()
+		{
+			FrontAndBack card = null;
+			var game = Scene(() =>
+			{
+				card = Build.Add<FrontAndBack>("card");
+				Build.Button(Build.Get<GameObject>(card, "front"), card.OnFront);
+				Build.Button(Build.Get<GameObject>(card, "back"), card.OnBack);
+			});
+			game.Run("tap front");
+			Assert.True(Host.Find("back").activeSelf && !Host.Find("front").activeSelf);
+			card.gameObject.SetActive(false);
+			card.gameObject.SetActive(true);
+			Assert.True(Host.Find("front").activeSelf && !Host.Find("back").activeSelf);
+		}
+
+		[Fact]
+		public void TweenScaleBeginScalesOverItsDurationAfterItsDelay()
+		{
+			var game = Scene(() => Build.Obj("box"));
+			var tween = uTools.TweenScale.Begin(Host.Find("box"), Vector3.one, Vector3.one * 3, 1f, 0.5f);
+			game.Run("wait 1");
+			Assert.InRange(tween.transform.localScale.x, 1.8f, 2.2f);
+			game.Run("wait 1");
+			Assert.Equal(Vector3.one * 3, tween.transform.localScale);
+			Assert.False(tween.enabled);
+		}
+
+		[Fact]
+		public void StageLevelShowsALockedLevelInItsColourWithItsAnimationStopped()
+		{
+			var marks = new List<Image>();
+			Scene(() =>
+			{
+				SelectScene.Load();
+				foreach (var level in Host.Find("StageSelect").GetComponentsInChildren<UIStageLevelUGUI>())
+				{
+					Build.Set(level, "pre_color", Color.gray);
+					var colour = Build.Get<uGUIChildColor>(level, "button");
+					marks.Add(Build.Obj("mark", colour.transform).AddComponent<Image>());
+					Build.Set(colour, "childs", marks.GetRange(marks.Count - 1, 1));
+				}
+			});
+			Assert.Equal(new[] { Color.white, Color.gray }, marks.Take(2).Select(m => m.color));
+			Assert.True(Host.Find("level1").GetComponentInChildren<Animator>().enabled);
+			Assert.False(Host.Find("level2").GetComponentInChildren<Animator>().enabled);
+		}
+
+		[Fact]
+		public void CountLockGreysAndTakesNoInputUntilItsIntervalThenResets()
+		{
+			CountLock lok = null;
+			var game = Scene(() =>
+			{
+				Build.Sounds("lock_btn");
+				lok = Build.Add<CountLock>("lock");
+				var buttons = Build.List<BoxCollider2D>(lok, "buttons", "b1", "b2");
+				for (int i = 0; i < 2; i++)
+				{
+					int n = i;
+					buttons[n].gameObject.AddComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
+					Build.Button(buttons[n].gameObject, () => lok.OnButtonTap(n));
+				}
+				lok.OnCheck += keys => { if (keys.Count == 2) lok.Clear(); };
+			});
+			Run(game, "wait 0.1", "tap b1", "tap b2");
+			Assert.Equal(Color.gray, Host.Find("b1").GetComponent<SpriteRenderer>().color);
+			Assert.DoesNotContain("sound: lock_btn", Run(game, "wait 0.8", "tap b1"));
+			Assert.Contains("sound: lock_btn", Run(game, "wait 0.2", "tap b1"));
+			Assert.Equal(new Color(1, 0, 0, 1), Host.Find("b2").GetComponent<SpriteRenderer>().color);
+		}
+	}
+}
