@@ -110,6 +110,8 @@ public class CountLock : MonoBehaviour {
 		if(IsAnswer || IsClear) {
 			return;
 		}
+		// Disabling the tapped collider keeps an index from being recorded twice in one round.
+		buttons[index].enabled = false;
 		AudioController.Play("lock_btn");
 		pushkeys.Add(index);
 		if(OnPushButton != null) {

@@ -47,6 +47,7 @@ namespace Example.Scenes
 				int n = i;
 				var button = s.Obj(doorlock.gameObject, "button" + (n + 1), () => doorlock.OnButtonTap(n));
 				button.gameObject.AddComponent<SpriteRenderer>();
+				Build.Set(button, "scaleswitch", UpObjEvent.ScaleSwitch.ON);
 				buttons.Add(button.GetColl2D);
 			}
 			Build.Set(doorlock, "buttons", buttons);

@@ -74,6 +74,7 @@ namespace Example.Scenes
 				int n = i;
 				var button = s.UpEvent(small, "count" + (n + 1), () => smalllock.OnButtonTap(n));
 				button.gameObject.AddComponent<SpriteRenderer>();
+				Build.Set(button, "scaleswitch", UpObjEvent.ScaleSwitch.ON);
 				buttons.Add(button.GetComponent<Collider2D>());
 			}
 			var ok = s.UpEvent(small, "ok", smalllock.OnOK);

@@ -92,9 +92,45 @@ namespace EscapeSystem
             set { CacheTransform.localPosition = value; }
         }
 
+        /// <summary>
+        /// 押したときに拡縮するか (as UpObjEvent): the collider stays off until the bounce has ended.
+        /// </summary>
+        [SerializeField]
+        private UpObjEvent.ScaleSwitch scaleswitch;
+        [SerializeField]
+        private float interval = 0.2f;
+        [SerializeField]
+        private Vector3 tweenscale = Vector3.one;
+
+        Vector3 initscale;
+        float starttime = -1.0f;
+
         public void ButtonDown()
         {
             downevent.Invoke();
+            if (scaleswitch == UpObjEvent.ScaleSwitch.ON)
+            {
+                IsColl = false;
+                initscale = LocalScale;
+                starttime = Time.realtimeSinceStartup;
+            }
+        }
+
+        /// <summary>
+        /// The bounce: to tweenscale in interval seconds, back in as many, then the collider on.
+        /// </summary>
+        void Update()
+        {
+            if (starttime < 0) return;
+            float t = (Time.realtimeSinceStartup - starttime) / interval;
+            if (t < 2.0f)
+            {
+                LocalScale = Vector3.Lerp(initscale, tweenscale, t <= 1.0f ? t : 2.0f - t);
+                return;
+            }
+            LocalScale = initscale;
+            starttime = -1.0f;
+            IsColl = true;
         }
 
         public void ButtonUp()

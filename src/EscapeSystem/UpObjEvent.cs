@@ -339,6 +339,10 @@ namespace EscapeSystem
             // set. Otherwise the down event fires.
             if (istween_start && istween_end && scaleswitch == ScaleSwitch.ON) return;
             downevent.Invoke();
+            if (isbuttondown_scale)
+            {
+                StartCoroutine(ITweenScale());
+            }
             if(scaleswitch == ScaleSwitch.ON)
             {
                 // The collider stays off for the whole bounce, so taps during it cannot retrigger.

@@ -156,5 +156,27 @@ namespace Katyohugetsu.Tests
 			Assert.Contains("sound: lock_btn", Run(game, "wait 0.2", "tap b1"));
 			Assert.Equal(new Color(1, 0, 0, 1), Host.Find("b2").GetComponent<SpriteRenderer>().color);
 		}
+
+		[Fact]
+		public void UpObjEventPressScalesWithItsColliderOffUntilItEnds()
+		{
+			EscapeSystem.UpObjEvent press = null;
+			int downs = 0;
+			var game = Scene(() =>
+			{
+				press = Build.Add<EscapeSystem.UpObjEvent>("press");
+				press.gameObject.AddComponent<BoxCollider2D>();
+				Build.Set(press, "isbuttondown_scale", true);
+				Build.On(press, "downevent", () => downs++);
+			});
+			press.ButtonDown();
+			Run(game, "wait 0.05");
+			Assert.Equal(1, downs);
+			Assert.False(press.IsColl);
+			Assert.True(press.LocalScale.x > 1);
+			Run(game, "wait 0.3");
+			Assert.True(press.IsColl);
+			Assert.Equal(1f, press.LocalScale.x);
+		}
 	}
 }

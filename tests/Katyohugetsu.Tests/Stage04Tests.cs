@@ -10,8 +10,16 @@ namespace Katyohugetsu.Tests
 			"tap backbutton|wait 1|tap item1|tap shishiodoshi|wait 1.5|tap stone|tap textwindow|tap upclose|tap corridor|wait 1|" +
 			"tap sewing_box|tap item1|tap box_closed|wait 1.5|tap textwindow|wait 0.5|tap yarn|tap yarn|tap yarn|tap textwindow|tap upclose|" +
 			"tap pincushion|tap textwindow|tap item1|tap needle|tap textwindow|tap upclose|tap item2|tap item2|tap towel_front|tap item1|" +
-			"tap towel_back|wait 1.5|tap textwindow|wait 0.5|tap upclose|tap bgupclose|tap left_door|tap button3|tap button4|tap button3|" +
-			"tap button4|tap button1|tap button1|wait 1.5|tap textwindow|wait 2|tap textwindow|wait 3").Split('|');
+			"tap towel_back|wait 1.5|tap textwindow|wait 0.5|tap upclose|tap bgupclose|tap left_door|" + Press(3, 4, 3, 4, 1) + "tap button1|" +
+			"wait 1.5|tap textwindow|wait 2|tap textwindow|wait 3").Split('|');
+
+		/// <summary>Lock buttons, each pressed once its bounce from the last press has ended.</summary>
+		static string Press(params int[] buttons)
+		{
+			return string.Concat(System.Array.ConvertAll(buttons, b => "tap button" + b + "|wait 0.5|"));
+		}
+
+		static string[] Presses(params int[] buttons) { return Press(buttons).TrimEnd('|').Split('|'); }
 
 		[Fact]
 		public void PlaysToTheClearAndSavesProgress()
@@ -28,14 +36,14 @@ namespace Katyohugetsu.Tests
 		{
 			var play = new Play("Stage04");
 			play.Run("wait 2", "tap backbutton", "wait 1", "tap left_door");
-			Assert.DoesNotContain(play.Run("tap button3", "tap button4", "tap button3", "tap button4", "wait 2"), l => l.StartsWith("text:"));
+			Assert.DoesNotContain(play.Run(Presses(3, 4, 3, 4)), l => l.StartsWith("text:"));
 			// Leaving drops the partial code: 0 0 now is not its end.
 			play.Run("tap bgupclose", "tap left_door");
-			Assert.DoesNotContain(play.Run("tap button1", "tap button1", "tap button1"), l => l.StartsWith("text:") || l == "sound: lock_open");
-			Assert.Contains("text: 違うようだ。最初から入れ直そう。", play.Run("tap button1", "tap button1", "tap button1"));
+			Assert.DoesNotContain(play.Run(Presses(1, 1, 1)), l => l.StartsWith("text:") || l == "sound: lock_open");
+			Assert.Contains("text: 違うようだ。最初から入れ直そう。", play.Run(Presses(1, 1, 1)));
 			Assert.DoesNotContain("sound: lock_btn", play.Run("tap textwindow", "tap button3"));
 			play.Run("wait 1");
-			Assert.Contains("sound: lock_open", play.Run("tap button3", "tap button4", "tap button3", "tap button4", "tap button1", "tap button1"));
+			Assert.Contains("sound: lock_open", play.Run(Presses(3, 4, 3, 4, 1, 1)));
 		}
 
 		[Fact]

@@ -5,7 +5,8 @@ namespace Katyohugetsu.Tests
 {
 	public class Stage06Tests
 	{
-		const string right = "tap count4|tap count2|tap count1|tap count2|tap count4|tap ok";
+		// Each button takes a press again once its bounce has ended.
+		const string right = "tap count4|wait 0.5|tap count2|wait 0.5|tap count1|wait 0.5|tap count2|wait 0.5|tap count4|wait 0.5|tap ok";
 
 		static readonly string[] route = (
 			"wait 2|tap stone1|wait 1.5|tap textwindow|wait 0.5|tap backbutton|wait 1|tap bigbox|tap textwindow|tap largebox_closed|" +
@@ -39,7 +40,7 @@ namespace Katyohugetsu.Tests
 		public void WrongCountCodeGreysTheLockUntilItsIntervalHasPassed()
 		{
 			var play = SmallBox();
-			var wrong = play.Run("tap count4", "tap count2", "tap count1", "tap count2", "tap count3", "tap ok");
+			var wrong = play.Run("tap count4|wait 0.5|tap count2|wait 0.5|tap count1|wait 0.5|tap count2|wait 0.5|tap count3|tap ok".Split('|'));
 			Assert.Contains("text: 違うようだ。最初から入れ直そう。", wrong);
 			Assert.Contains("small box lock: grey", wrong);
 			Assert.DoesNotContain("sound: lock_btn", play.Run("wait 0.5", "tap count1"));
