@@ -1,7 +1,6 @@
-// Stand-in for the ad layer (AdExtension.Singleton<T>, AdManager, AdInterstitial, ActPackage, ...): nothing loads, every call is recorded and printed.
+// Stand-in for the ad layer (AdExtension.Singleton<T>, AdManager, AdInterstitial, ActPackage, ...): nothing loads, every call is printed.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace AdExtension
@@ -20,14 +19,10 @@ namespace AdExtension
 /// <summary>Ads are on when an AdManager is in the scene.</summary>
 public static class AdUtility
 {
-	/// <summary>Stand-in only: every ad call, in order.</summary>
-	public static readonly List<string> Calls = new List<string>();
-
 	public static bool IsAd { get { return AdManager.Instance != null; } }
 
 	internal static void Record(string call)
 	{
-		Calls.Add(call);
 		Host.Output?.Invoke("ad: " + call);
 	}
 }
@@ -44,19 +39,14 @@ public static class AdDataUtility
 
 public class AdManager : AdExtension.Singleton<AdManager>
 {
-	/// <summary>Stand-in only: the banner tags showing.</summary>
-	public readonly HashSet<string> ShownBanners = new HashSet<string>();
-
 	public void BannerShow(string[] bannertags)
 	{
-		ShownBanners.UnionWith(bannertags);
 		AdUtility.Record("banner show " + string.Join(",", bannertags));
 	}
 
 	/// <summary>No tags hides every banner.</summary>
 	public void BannerHide(params string[] bannertags)
 	{
-		if (bannertags.Length == 0) ShownBanners.Clear(); else ShownBanners.ExceptWith(bannertags);
 		AdUtility.Record("banner hide " + (bannertags.Length == 0 ? "all" : string.Join(",", bannertags)));
 	}
 }
@@ -93,11 +83,9 @@ public class ActPackage : MonoBehaviour
 
 public class AdEscapeBanner : MonoBehaviour
 {
-	public bool IsShown { get; private set; }
+	public void Init() { AdUtility.Record("escape banner init"); }
 
-	public void Init() { IsShown = false; AdUtility.Record("escape banner init"); }
+	public void Show() { AdUtility.Record("escape banner show"); }
 
-	public void Show() { IsShown = true; AdUtility.Record("escape banner show"); }
-
-	public void Hide() { IsShown = false; AdUtility.Record("escape banner hide"); }
+	public void Hide() { AdUtility.Record("escape banner hide"); }
 }
