@@ -134,10 +134,11 @@ namespace Example
 			return go.activeInHierarchy && (window == null || window.IsActive) && (tool == null || tool.IsActive);
 		}
 
+		/// <summary>What a tap reaches now: a room or close-up object by the game's own touch rule, else a button taking input.</summary>
 		IEnumerable<GameObject> Tappable()
 		{
-			return Host.Objects.Where(o => o.activeInHierarchy && (TakesInput(o) || o.GetComponent<IObjEvent>() != null
-				&& ((o.GetComponent<Collider2D>()?.enabled ?? false) || (o.GetComponent<Collider>()?.enabled ?? false))));
+			var camera = Find<BaseGameManager>()?.GetCameraCon;
+			return Host.Objects.Where(o => o.GetComponent<IObjEvent>() != null ? camera != null && camera.IsTouch(o) : TakesInput(o));
 		}
 
 		/// <summary>The ninja-tool drag: pick the tool up, move it over the target (as seen through the cameras), release it there.</summary>

@@ -15,14 +15,12 @@ public class CameraFade : MonoBehaviour {
 		Out,
 	}
 
-	static readonly Color black = new Color(0f, 0f, 0f, 1f);
 	static CameraFade instance;
 
 	int current;
 	bool isactive;
 	bool isfadelock;
 	float alpha;
-	Color color = black;
 
 	static CameraFade Instance {
 		get {
@@ -58,13 +56,6 @@ public class CameraFade : MonoBehaviour {
 		get { return instance != null ? instance.alpha : 0f; }
 	}
 
-	/// <summary>
-	/// The cover's colour: black for scenes, the caller's colour for Trans with a colour.
-	/// </summary>
-	public static Color FadeColor {
-		get { return instance != null ? instance.color : black; }
-	}
-
 	public static void SetCameraActive(bool isactive) {
 		Instance.gameObject.SetActive(isactive);
 	}
@@ -73,7 +64,7 @@ public class CameraFade : MonoBehaviour {
 	/// Mode.Out uncovers from a full cover, Mode.In covers from clear, over time seconds.
 	/// </summary>
 	public static IEnumerator Start(Mode mode, float time) {
-		CameraFade self = Begin(black);
+		CameraFade self = Begin();
 		return self.Play(self.IStart(self.current, mode, time));
 	}
 
@@ -88,7 +79,7 @@ public class CameraFade : MonoBehaviour {
 	/// As Trans(time, scenename), waiting wait seconds fully covered before the load.
 	/// </summary>
 	public static IEnumerator Trans(float time, string scenename, float wait) {
-		CameraFade self = Begin(black);
+		CameraFade self = Begin();
 		return self.Play(self.ITrans(self.current, time, wait, () => SceneManager.LoadScene(scenename), true));
 	}
 
@@ -96,14 +87,13 @@ public class CameraFade : MonoBehaviour {
 	/// Covers in color, runs fadeevent, waits wait seconds, and uncovers; time is each half.
 	/// </summary>
 	public static IEnumerator Trans(float time, float wait, Color color, Action fadeevent) {
-		CameraFade self = Begin(color);
+		CameraFade self = Begin();
 		return self.Play(self.ITrans(self.current, time, wait, fadeevent, false));
 	}
 
-	static CameraFade Begin(Color color) {
+	static CameraFade Begin() {
 		CameraFade self = Instance;
 		self.current++;
-		self.color = color;
 		self.isactive = true;
 		return self;
 	}

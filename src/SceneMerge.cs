@@ -5,9 +5,9 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class SceneMerge {
 	/// <summary>
-	/// The stage scenes this build holds (there is no Stage01).
+	/// The game's stage scenes.
 	/// </summary>
-	const int FirstStage = 2;
+	const int FirstStage = 1;
 	const int LastStage = 8;
 
 	public static int GetActiveSceneID() {

@@ -19,6 +19,8 @@ namespace Example.Scenes
 			Build.Sounds("st_4_shishiodoshi");
 			s.Pictures("item_4_nailing_out", "item_4_stone", "item_4_sewing_needle_1", "item_4_sewing_needle_2", "item_4_sewing_needle_3", "item_4_cloth", "item_3_cloth_2");
 			GameObject bath = s.Room(StageConstans.BG4), corridor = s.Room(StageConstans.BG3), court = s.Room(StageConstans.BG2);
+			// 中庭南's left arrow leads to 広間南, a room this stage has not: it is hidden.
+			m.GetBgObj.GetBgData(StageConstans.BG2).isleftarrowhide = true;
 			var item = Build.Get<global::Stage04.Item>(m, "item");
 
 			item.nailingouts.Add(s.Obj(bath, "nail_puller", m.OnGetNailingOut));

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace EscapeSystem
 {
     /// <summary>
-    /// カメラ管理: the background and close-up cameras, and the player's touch on an object.
+    /// カメラ管理.
+    /// The background and close-up cameras, and the player's touch on an object.
     /// </summary>
     [AddComponentMenu("EscapeSystem/Camera/CameraController")]
     public class CameraController : MonoBehaviour
@@ -20,8 +21,8 @@ namespace EscapeSystem
         public BgCamera GetBgCamera { get { return bgcamera; } }
 
         /// <summary>
-        /// アップカメラの使用: while on, touches reach close-up objects only; while off, room
-        /// objects only.
+        /// アップカメラの使用.
+        /// While on, touches reach close-up objects only; while off, room objects only.
         /// </summary>
         public bool IsUpCamera {
             get { return isupcamera; }
@@ -38,26 +39,30 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// タッチ: a tap on the object. It counts only on an active object with an enabled collider
-        /// while its screen takes input (BaseGameManager.EventLock); then its event's ButtonDown and
-        /// ButtonUp run.
+        /// タッチ.
+        /// A tap on the object: when IsTouch allows it, its event's ButtonDown and ButtonUp run.
         /// </summary>
         public void Touch(GameObject target)
         {
-            if (target == null || !target.activeInHierarchy) return;
+            if (!IsTouch(target)) return;
             IObjEvent objevent = target.GetComponent<IObjEvent>();
-            if (objevent == null || !IsHit(target)) return;
-            BgObjEvent bgobj = objevent as BgObjEvent;
-            if (bgobj != null)
-            {
-                if (IsUpCamera || !manager.GetBgObj.IsTouch(bgobj)) return;
-            }
-            else if (!IsUpCamera || manager.GetUpScreen.IsColl)
-            {
-                return;
-            }
             objevent.ButtonDown();
             objevent.ButtonUp();
+        }
+
+        /// <summary>
+        /// タッチ可能か.
+        /// Only an active object with an enabled collider counts, while its screen takes input
+        /// (BaseGameManager.EventLock).
+        /// </summary>
+        public bool IsTouch(GameObject target)
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            IObjEvent objevent = target.GetComponent<IObjEvent>();
+            if (objevent == null || !IsHit(target)) return false;
+            BgObjEvent bgobj = objevent as BgObjEvent;
+            if (bgobj != null) return !IsUpCamera && manager.GetBgObj.IsTouch(bgobj);
+            return IsUpCamera && !manager.GetUpScreen.IsColl;
         }
 
         static bool IsHit(GameObject target)

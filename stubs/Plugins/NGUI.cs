@@ -81,14 +81,10 @@ public class UILabel : UIWidget
 	public Font trueTypeFont;
 }
 
-/// <summary>Lays its active children out in cells, row by row (or column by column), maxPerLine to a line (0: one line).</summary>
+/// <summary>Lays its active children out in one row, a cell apart.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public float cellWidth = 200f, cellHeight = 200f;
-	public int maxPerLine;
+	public float cellWidth = 200f;
 	public bool repositionNow;
 
 	void Update() { if (repositionNow) { repositionNow = false; Reposition(); } }
@@ -97,15 +93,12 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		int x = 0, y = 0;
+		int x = 0;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
 			if (!t.gameObject.activeSelf) continue;
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (maxPerLine > 0 && ++x >= maxPerLine) { x = 0; ++y; }
+			t.localPosition = new Vector3(cellWidth * x++, 0, t.localPosition.z);
 		}
 	}
 }

@@ -18,8 +18,7 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-        public Font(string[] names, int size) { name = string.Join(", ", names); fontSize = size; }
-        public int fontSize { get; }
+        public Font(string[] names, int size) { name = string.Join(", ", names); }
     }
 
     public class Collider : Component
@@ -31,11 +30,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         internal virtual Vector2 Size { get { return new Vector2(1, 1); } }
-        internal virtual Vector2 Offset { get { return new Vector2(0, 0); } }
 
         internal bool OverlapPoint(Vector2 p)
         {
-            Vector3 s = transform.lossyScale, c = transform.position + Vector3.Scale(s, Offset);
+            Vector3 s = transform.lossyScale, c = transform.position;
             return System.Math.Abs(p.x - c.x) <= System.Math.Abs(Size.x * s.x) / 2 && System.Math.Abs(p.y - c.y) <= System.Math.Abs(Size.y * s.y) / 2;
         }
     }
@@ -43,9 +41,7 @@ namespace UnityEngine
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = new Vector2(1, 1);
-        public Vector2 offset { get; set; }
         internal override Vector2 Size { get { return size; } }
-        internal override Vector2 Offset { get { return offset; } }
     }
 
     public static class Physics2D

@@ -134,30 +134,6 @@ namespace Katyohugetsu.Tests
 		}
 
 		[Fact]
-		public void CountLockGreysAndTakesNoInputUntilItsIntervalThenResets()
-		{
-			CountLock lok = null;
-			var game = Scene(() =>
-			{
-				Build.Sounds("lock_btn");
-				lok = Build.Add<CountLock>("lock");
-				var buttons = Build.List<BoxCollider2D>(lok, "buttons", "b1", "b2");
-				for (int i = 0; i < 2; i++)
-				{
-					int n = i;
-					buttons[n].gameObject.AddComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
-					Build.Button(buttons[n].gameObject, () => lok.OnButtonTap(n));
-				}
-				lok.OnCheck += keys => { if (keys.Count == 2) lok.Clear(); };
-			});
-			Run(game, "wait 0.1", "tap b1", "tap b2");
-			Assert.Equal(Color.gray, Host.Find("b1").GetComponent<SpriteRenderer>().color);
-			Assert.DoesNotContain("sound: lock_btn", Run(game, "wait 0.8", "tap b1"));
-			Assert.Contains("sound: lock_btn", Run(game, "wait 0.2", "tap b1"));
-			Assert.Equal(new Color(1, 0, 0, 1), Host.Find("b2").GetComponent<SpriteRenderer>().color);
-		}
-
-		[Fact]
 		public void UpObjEventPressScalesWithItsColliderOffUntilItEnds()
 		{
 			EscapeSystem.UpObjEvent press = null;

@@ -29,6 +29,8 @@ namespace Katyohugetsu.Tests
 			Assert.Contains("scene: Stage02", play.Run("tap " + level + "2", "wait 3"));
 			play.Run("load " + scene, "wait 1");
 			Assert.Contains("scene: Home", play.Run("tap home", "wait 3"));
+			play.Run("load " + scene, "wait 1");
+			Assert.Contains("scene not in build: Stage01", play.Run("tap " + level + "1", "wait 3"));
 		}
 
 		[Theory]
