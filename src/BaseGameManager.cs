@@ -150,8 +150,8 @@ public class BaseGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 背景アップ: opens the panel tagged bgtag over the room; the arrows give way to its close
-    /// button.
+    /// 背景アップ.
+    /// Opens the panel tagged bgtag over the room; the arrows give way to its close button.
     /// </summary>
     public void BgUp(string bgtag)
     {

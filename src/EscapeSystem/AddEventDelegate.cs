@@ -5,8 +5,9 @@ using UnityEngine.Events;
 namespace EscapeSystem
 {
     /// <summary>
-    /// アニメーションイベントの中継: an animation clip's event names OnEvent; it is passed on to the
-    /// events set in the scene and to the callbacks added with AddEvent.
+    /// アニメーションイベントの中継.
+    /// An animation clip's event names OnEvent; it is passed on to the events set in the scene
+    /// and to the callbacks added with AddEvent.
     /// </summary>
     [AddComponentMenu("EscapeSystem/AddEventDelegate")]
     public class AddEventDelegate : MonoBehaviour
@@ -20,7 +21,8 @@ namespace EscapeSystem
         List<EventDelegate.Callback> callbacks = new List<EventDelegate.Callback>();
 
         /// <summary>
-        /// コールバックの追加 (a callback already added is not added twice).
+        /// コールバックの追加.
+        /// A callback already added is not added twice.
         /// </summary>
         public void AddEvent(EventDelegate.Callback callback)
         {

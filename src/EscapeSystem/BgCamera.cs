@@ -4,12 +4,14 @@ using GameExtention;
 namespace EscapeSystem
 {
     /// <summary>
-    /// 背景用カメラ (with a Camera on its object).
+    /// 背景用カメラ.
+    /// It has a Camera on its object.
     /// </summary>
     public class BgCamera : BaseObject
     {
         /// <summary>
-        /// アップ表示中に背景に掛ける効果 (e.g. a dimming plane), optional.
+        /// アップ表示中に背景に掛ける効果.
+        /// Optional, e.g. a dimming plane.
         /// </summary>
         [SerializeField]
         private GameObject upeffect;

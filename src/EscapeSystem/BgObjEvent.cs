@@ -5,7 +5,8 @@ using GameExtention;
 namespace EscapeSystem
 {
     /// <summary>
-    /// 背景に置かれるオブジェクトのイベントクラス (the room counterpart of UpObjEvent).
+    /// 背景に置かれるオブジェクトのイベントクラス.
+    /// The room counterpart of UpObjEvent.
     /// </summary>
     [AddComponentMenu("EscapeSystem/BgScreen/BgObjEvent")]
     public class BgObjEvent : BaseObject, IObjEvent
@@ -22,7 +23,8 @@ namespace EscapeSystem
         private UnityEvent upevent = new UnityEvent();
 
         /// <summary>
-        /// イベントタグ (also the tag of a background close-up panel, see BaseGameManager.BgUp).
+        /// イベントタグ.
+        /// Also the tag of a background close-up panel, see BaseGameManager.BgUp.
         /// </summary>
         [SerializeField]
         public string eventtag;
@@ -56,7 +58,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// コライダーの有効状態 (read from the 3D collider first, written to both).
+        /// コライダーの有効状態.
+        /// Read from the 3D collider first, written to both.
         /// </summary>
         public bool IsColl {
             get {
@@ -93,7 +96,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 押したときに拡縮するか (as UpObjEvent): the collider stays off until the bounce has ended.
+        /// 押したときに拡縮するか.
+        /// As in UpObjEvent: the collider stays off until the bounce has ended.
         /// </summary>
         [SerializeField]
         private UpObjEvent.ScaleSwitch scaleswitch;

@@ -6,7 +6,8 @@ using GameExtention;
 namespace EscapeSystem
 {
     /// <summary>
-    /// 背景管理: the rooms (one object per room, only the shown one active), the input lock of their
+    /// 背景管理.
+    /// The rooms (one object per room, only the shown one active), the input lock of their
     /// objects, and the background close-ups (panels opened over a room, see BaseGameManager.BgUp).
     /// </summary>
     [AddComponentMenu("EscapeSystem/BgScreen/Manager/BgObjManager")]
@@ -21,7 +22,8 @@ namespace EscapeSystem
             [SerializeField] public string leveltag;
             [SerializeField] public string bgtag;
             /// <summary>
-            /// 表示名 (the location bar's text; bgtag when empty).
+            /// 表示名.
+            /// The location bar's text; bgtag when empty.
             /// </summary>
             [SerializeField] public string bgname;
             [SerializeField] public GameObject body;
@@ -45,7 +47,8 @@ namespace EscapeSystem
         List<BgObjEvent> bgups = new List<BgObjEvent>();
 
         /// <summary>
-        /// 背景オブジェを操作不能にする (true while a close-up is open).
+        /// 背景オブジェを操作不能にする.
+        /// True while a close-up is open.
         /// </summary>
         public bool IsColl {
             get { return iscoll; }
@@ -56,7 +59,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 操作不能の固定: while set, IsColl stays at the locked value.
+        /// 操作不能の固定.
+        /// While set, IsColl stays at the locked value.
         /// </summary>
         public bool IsCollLock {
             get { return iscolllock; }
@@ -75,12 +79,14 @@ namespace EscapeSystem
         public bool IsBgUp { get { return bgups.Count > 0; } }
 
         /// <summary>
-        /// 一番上の背景アップのタグ ("" when none is open).
+        /// 一番上の背景アップのタグ.
+        /// "" when none is open.
         /// </summary>
         public string GetBgUpTag { get { return IsBgUp ? bgups[bgups.Count - 1].SearchTag : string.Empty; } }
 
         /// <summary>
-        /// エディタ初期化: every child is a room, its name both level and bg tag.
+        /// エディタ初期化.
+        /// Every child is a room, its name both level and bg tag.
         /// </summary>
         public void EdiotrInit()
         {
@@ -92,7 +98,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 初期化: the room active in the scene is the current one.
+        /// 初期化.
+        /// The room active in the scene is the current one.
         /// </summary>
         public void Init()
         {
@@ -106,7 +113,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 背景の移動: shows that room and hides the others.
+        /// 背景の移動.
+        /// Shows that room and hides the others.
         /// </summary>
         public void BgMove(string leveltag, string bgtag)
         {
@@ -125,7 +133,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 背景オブジェの取得 (inactive ones too) by its event tag.
+        /// 背景オブジェの取得.
+        /// By its event tag, inactive ones too.
         /// </summary>
         public BgObjEvent GetBgObjEvent(string eventtag)
         {
@@ -137,7 +146,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 背景アップの表示: the panel whose event tag is bgtag is shown over the previous one.
+        /// 背景アップの表示.
+        /// The panel whose event tag is bgtag is shown over the previous one.
         /// False when there is no such panel or it is already open.
         /// </summary>
         public bool BgUp(string bgtag)
@@ -156,8 +166,9 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 背景アップを閉じる: hides the top panel, shows the one below it, and returns the closed
-        /// tag (null when none was open).
+        /// 背景アップを閉じる.
+        /// Hides the top panel, shows the one below it, and returns the closed tag (null when none
+        /// was open).
         /// </summary>
         public string BgUpClose()
         {

@@ -1,8 +1,8 @@
 namespace EscapeSystem
 {
     /// <summary>
-    /// タップできるオブジェクトのイベント (BgObjEvent, UpObjEvent): CameraController.Touch calls
-    /// ButtonDown then ButtonUp.
+    /// タップできるオブジェクトのイベント.
+    /// BgObjEvent and UpObjEvent: CameraController.Touch calls ButtonDown then ButtonUp.
     /// </summary>
     public interface IObjEvent
     {

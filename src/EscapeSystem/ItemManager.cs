@@ -4,8 +4,8 @@ using GameExtention;
 namespace EscapeSystem
 {
     /// <summary>
-    /// アイテム管理: the inventory's ItemBoxes (the children of this object, in order) and the
-    /// selected item.
+    /// アイテム管理.
+    /// The inventory's ItemBoxes (the children of this object, in order) and the selected item.
     /// </summary>
     [AddComponentMenu("EscapeSystem/Item/ItemManager")]
     public class ItemManager : BaseObject
@@ -31,7 +31,8 @@ namespace EscapeSystem
         public ResizeType GetResizeType { get { return resizetype; } }
 
         /// <summary>
-        /// 選択中のアイテムのタグ ("" when none is selected).
+        /// 選択中のアイテムのタグ.
+        /// "" when none is selected.
         /// </summary>
         public string SelectedItem { get { return selectbox != null ? selectbox.ItemUpobjTag : string.Empty; } }
 
@@ -54,7 +55,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// アイテム入手: into the first empty box.
+        /// アイテム入手.
+        /// Into the first empty box.
         /// </summary>
         public void ItemGet(string itemname, string upobjtag, bool getsound)
         {
@@ -70,7 +72,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// アイテム使用: empties the boxes holding these tags.
+        /// アイテム使用.
+        /// Empties the boxes holding these tags.
         /// </summary>
         public void ItemUsed(params string[] upobjtags)
         {

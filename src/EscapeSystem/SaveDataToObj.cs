@@ -3,7 +3,8 @@ using UnityEngine;
 namespace EscapeSystem
 {
     /// <summary>
-    /// セーブデータを持つオブジェクトの目印 (read through UpObjEvent.GetSaveData).
+    /// セーブデータを持つオブジェクトの目印.
+    /// Read through UpObjEvent.GetSaveData.
     /// </summary>
     public class SaveDataToObj : MonoBehaviour
     {

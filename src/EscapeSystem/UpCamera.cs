@@ -4,7 +4,8 @@ using GameExtention;
 namespace EscapeSystem
 {
     /// <summary>
-    /// 3Dアップ用カメラ (a child of the CameraController, with a Camera on its object).
+    /// 3Dアップ用カメラ.
+    /// A child of the CameraController, with a Camera on its object.
     /// </summary>
     public class UpCamera : BaseObject
     {

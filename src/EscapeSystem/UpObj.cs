@@ -6,7 +6,8 @@ using GameExtention;
 namespace EscapeSystem
 {
     /// <summary>
-    /// アップ画面 (a close-up): found by its tag, holds the UpObjEvents below it.
+    /// アップ画面.
+    /// A close-up: found by its tag, holds the UpObjEvents below it.
     /// </summary>
     [AddComponentMenu("EscapeSystem/UpScreen/UpObj")]
     public class UpObj : BaseObject
@@ -54,7 +55,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// 初期化: the UpObjEvents below it (inactive ones too).
+        /// 初期化.
+        /// The UpObjEvents below it, inactive ones too.
         /// </summary>
         public void Init()
         {
@@ -66,7 +68,8 @@ namespace EscapeSystem
         }
 
         /// <summary>
-        /// UPオブジェイベントの取得 by its event tag (null when none).
+        /// UPオブジェイベントの取得.
+        /// By its event tag; null when none.
         /// </summary>
         public UpObjEvent GetUpObjEvent(string objeventtag)
         {

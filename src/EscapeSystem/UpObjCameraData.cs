@@ -4,7 +4,8 @@ using UnityEngine;
 namespace EscapeSystem
 {
     /// <summary>
-    /// 3Dアップのカメラ位置: pose of the up camera relative to its UpObj.
+    /// 3Dアップのカメラ位置.
+    /// The pose of the up camera relative to its UpObj.
     /// </summary>
     [Serializable]
     public class UpObjCameraData

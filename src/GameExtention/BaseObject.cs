@@ -3,7 +3,8 @@ using UnityEngine;
 namespace GameExtention
 {
     /// <summary>
-    /// 基底オブジェクト: caches its Transform and GameObject and gives shortcuts to their state.
+    /// 基底オブジェクト.
+    /// Caches its Transform and GameObject and gives shortcuts to their state.
     /// </summary>
     public class BaseObject : MonoBehaviour
     {

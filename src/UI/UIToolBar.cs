@@ -53,7 +53,8 @@ namespace UI
 		}
 
 		/// <summary>
-		/// 互換処理: shows the current room.
+		/// 互換処理.
+		/// Shows the current room.
 		/// </summary>
 		public void SetLocation() {
 			SetLocation(manager.GetBgObj.GetBgTag);
