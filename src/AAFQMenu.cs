@@ -121,8 +121,8 @@ if(txt==string.Empty) return txt;
 // control characters; the two files must line up line by line.
 if(!TextLoadOk) {
 
-	 JP_UI =new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("JP.txt")).ReadToEnd().Split(new string[]{"\r\n"}, System.StringSplitOptions.None);
-	 CN_UI =new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("CN.txt")).ReadToEnd().Split(new string[]{"\r\n"}, System.StringSplitOptions.None);
+	 using (StreamReader jp = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("JP.txt"))) JP_UI =jp.ReadToEnd().Split(new string[]{"\r\n"}, System.StringSplitOptions.None);
+	 using (StreamReader cn = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("CN.txt"))) CN_UI =cn.ReadToEnd().Split(new string[]{"\r\n"}, System.StringSplitOptions.None);
 
 for(int i=0;i<JP_UI.Length;i++)
 {

@@ -42,8 +42,9 @@ public class Ending : MonoBehaviour
         yield return CoroutineCommon.Wait(2f);
         yield return textwindow.OnGameOutShow("ed","ed1");
         AudioObject weed = AudioController.Play("weed");
-        // Waits the full clip length so ed2 appears only after the sound ends.
-        yield return CoroutineCommon.Wait(weed.clipLength);
+        // Waits the full clip length so ed2 appears only after the sound ends. If Play returns
+        // null, this waits zero seconds.
+        yield return CoroutineCommon.Wait(null != weed ? weed.clipLength : 0);
         yield return textwindow.OnGameOutShow("ed" ,"ed2");
         yield return CoroutineCommon.Wait(1f);
         yield return textwindow.OnGameOutShow("ed" ,"ed3");

@@ -99,6 +99,6 @@ public class SpriteGroupTweenAlpha : MonoBehaviour {
 
 	public void ResetParam() {
 		isdelay = false;
-		isstarted = true;
+		isstarted = false;
 	}
 }

@@ -386,6 +386,10 @@ public class Stage06 : BaseGameManager
         GetUpScreen.RemoveUpObj("小さな箱");
         yield return TextWindowEventShow_Stage("鍵のパーツゲット");
 
+        this.EventLock(true, true);
+
+        yield return null;
+
         this.EventLock(false, true);
     }
 

@@ -186,7 +186,7 @@ namespace EscapeSystem
                     // The renderer is fetched once and cached, so later reads skip GetComponent.
                     render = CacheGameObject.GetComponent<Renderer>();
                 }
-                return render.enabled;
+                return render != null && render.enabled;
             }
             set {
                 //■レンダーがなかったら取得する.
@@ -480,8 +480,8 @@ namespace EscapeSystem
         {
             if (anima != null)
             {
-                // The clip plays on layer 0 from normalized time 0, which is its first frame.
-                anima.Play(animaname, 0, 0.0f);
+                // The clip plays on the given layer from normalized time 0, which is its first frame.
+                anima.Play(animaname, layer, 0.0f);
             }
         }
 

@@ -457,7 +457,7 @@ namespace EscapeSystem
                 {
                     // This is read again after obj.Show() so joystick rotation starts from
                     // whatever rotation Show left.
-                    upobjrote = nowobj.LocalRotation.eulerAngles;
+                    upobjrote = new Vector3(nowobj.LocalRotation.eulerAngles.y, nowobj.LocalRotation.eulerAngles.x, 0.0f);
                     //--JoyStick
                     manager.GetUIManager.ToolBar.JoyStickActive(obj.GetUpType == UpObj.UpObjType.Item);
                 }
@@ -672,7 +672,7 @@ namespace EscapeSystem
                 //■３Dの場合回転値を指定.
                 if (obj.GetDimType == UpObj.DimensionType.Three)
                 {
-                    upobjrote = nowobj.LocalRotation.eulerAngles;
+                    upobjrote = new Vector3(nowobj.LocalRotation.eulerAngles.y, nowobj.LocalRotation.eulerAngles.x, 0.0f);
                     //--JoyStick
                     manager.GetUIManager.ToolBar.JoyStickActive(obj.GetUpType == UpObj.UpObjType.Item);
                 }
@@ -746,6 +746,12 @@ namespace EscapeSystem
                 onceupobj.IsActive = false;
                 onceupobj.Close();
                 onceupobj = null;
+                //■一時的なアップの下に隠れたオブジェを表示.
+                if (uporders.Count >= 1)
+                {
+                    Show(uporders[uporders.Count - 1].GetUpTag);
+                    return;
+                }
             }
 
             //■オブジェクトアップ中.
@@ -781,6 +787,12 @@ namespace EscapeSystem
             }
             GetUpObjTag = string.Empty;
             nowobj = null;
+            if (onceupobj != null)
+            {
+                onceupobj.IsActive = false;
+                onceupobj.Close();
+                onceupobj = null;
+            }
             uporders.ForEach(uporder =>
             {
                 uporder.IsActive = false;

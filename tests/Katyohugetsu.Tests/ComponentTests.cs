@@ -51,7 +51,7 @@ namespace Katyohugetsu.Tests
 		}
 
 		[Fact]
-		public void SpriteGroupTweenAlphaFadesAfterItsDelayAndFinishesOnce()
+		public void SpriteGroupTweenAlphaFadesAfterItsDelayFinishesOnceAndReplaysAfterAReset()
 		{
 			SpriteGroupTweenAlpha tween = null;
 			SpriteRenderer[] sprites = null;
@@ -72,6 +72,12 @@ namespace Katyohugetsu.Tests
 			Assert.All(sprites, s => Assert.Equal(1f, s.color.a));
 			Assert.Equal(1, finished);
 			Assert.False(tween.IsPlaying);
+			tween.ResetParam();
+			tween.Play();
+			game.Run("wait 1");
+			Assert.InRange(sprites[0].color.a, 0.4f, 0.6f);
+			game.Run("wait 1");
+			Assert.Equal(2, finished);
 		}
 
 		[Fact]

@@ -67,6 +67,9 @@ namespace Katyohugetsu.Tests
 			play.Run("tap box_closed");
 			play.Manager.GetUpScreen.AllClose();
 			Assert.Contains("closeup: -", play.Run("wait 0.1"));
+			play.Manager.GetUpScreen.Show(false, "箱");
+			play.Manager.GetUpScreen.SelectShow("none");
+			Assert.False(play.Game.Find("box_closed").activeInHierarchy);
 			Assert.Contains("text: 包みが紐で吊るされている。", play.Run("tap parcel"));
 		}
 

@@ -12,7 +12,7 @@ namespace Katyohugetsu.Tests
 			"wait 2|tap stone1|wait 1.5|tap textwindow|wait 0.5|tap backbutton|wait 1|tap bigbox|tap textwindow|tap largebox_closed|" +
 			"tap point1|tap point1|tap point3|tap point3|tap point3|tap point4|wait 1.5|tap textwindow|wait 1|tap textwindow|" +
 			"tap textwindow|wait 0.5|tap item2|tap item2|tap hairpin|tap hairpin_joint|tap textwindow|tap upclose|tap item1|tap item1|" +
-			right + "|wait 1.5|tap textwindow|wait 1|tap textwindow|tap textwindow|tap item2|tap key_part|tap textwindow|tap upclose|" +
+			right + "|wait 1.5|tap textwindow|wait 1|tap textwindow|tap textwindow|wait 0.5|tap item2|tap key_part|tap textwindow|tap upclose|" +
 			"tap bathroom|wait 1|tap ladle|tap textwindow|tap upclose|tap item2|tap bath|tap textwindow|tap upclose|tap corridor|wait 1|" +
 			"tap courtyard|wait 1|tap item2|tap bamboo|wait 1.5|tap textwindow|tap item1|tap door|wait 1.5|tap textwindow|wait 3|" +
 			"tap textwindow|wait 3").Split('|');
