@@ -475,7 +475,7 @@ namespace EscapeSystem
                 else
                 {
                     // Views that are not added to the history are tracked alone. They are closed
-                    // by the next Show or Close.
+                    // by the next Show, Close or AllClose.
                     onceupobj = obj;
                 }
 
