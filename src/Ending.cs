@@ -101,7 +101,7 @@ public class Ending : MonoBehaviour
         string address = "bugreport@studio.example";
  
         //メールの標題
-        string subject = PublicMethod.StringBuild("android", " ", "1.0.1", " ", "脱出花鳥風月", "：不具合報告");
+        string subject = PublicMethod.StringBuild(Constans.OS, " ", Constans.バンドルバージョン, " ", Constans.アプリ名, "：不具合報告");
 
         //改行や空白やスラッシュなどURLに使えない文字をURLで利用できる形式に置き換えて直す
         subject = PublicMethod.StringBuild(PublicMethod.MyEscapeURL(subject));
@@ -122,7 +122,7 @@ public class Ending : MonoBehaviour
 		yield return new WaitForSeconds(null != audio ? audio.clipLength : 0);
 		
 		CameraFade.IsFadeLock = true;
-		yield return CameraFade.Trans(0.5f, scenename);
+		yield return CameraFade.Trans(Constans.FadeInterval, scenename);
 	}
 	
 }

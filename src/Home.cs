@@ -85,7 +85,7 @@ public class Home : MonoBehaviour
 		else
 		{
 			// 最初のフェードの場合.
-			yield return CameraFade.Start(CameraFade.Mode.Out, 0.5f);
+			yield return CameraFade.Start(CameraFade.Mode.Out, Constans.FadeInterval);
 			BlackBord.SetBool("transit_severcheck",true);
 			AdShow();
 		}
@@ -180,7 +180,7 @@ public class Home : MonoBehaviour
 
 		// Locked so that the next scene's Start releases the fade itself.
 		CameraFade.IsFadeLock = true;
-		yield return CameraFade.Trans(0.5f, scenename);
+		yield return CameraFade.Trans(Constans.FadeInterval, scenename);
 	}
 
 	public void OnMail()
@@ -196,7 +196,7 @@ public class Home : MonoBehaviour
         string address = "bugreport@studio.example";
  
         //メールの標題
-        string subject = PublicMethod.StringBuild("android", " ", "1.0.1", " ", "脱出花鳥風月", "：不具合報告");
+        string subject = PublicMethod.StringBuild(Constans.OS, " ", Constans.バンドルバージョン, " ", Constans.アプリ名, "：不具合報告");
 
 		//改行や空白やスラッシュなどURLに使えない文字をURLで利用できる形式に置き換えて直す
 		subject = PublicMethod.StringBuild(PublicMethod.MyEscapeURL(subject));

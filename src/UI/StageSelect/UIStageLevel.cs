@@ -38,7 +38,7 @@ namespace UI.StageSelect
 			// A fade lock set by the previous scene means the screen is already handled; the lock
 			// is consumed here instead of fading again.
 			if (!CameraFade.IsFadeLock) {
-				yield return CameraFade.Start(CameraFade.Mode.Out, 0.5f);
+				yield return CameraFade.Start(CameraFade.Mode.Out, Constans.FadeInterval);
 			} else {
 				CameraFade.IsFadeLock = false;
 			}

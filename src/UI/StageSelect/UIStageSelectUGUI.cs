@@ -26,7 +26,7 @@ namespace UI.StageSelect
 
 			// A lock left set by the previous transition stands in for this fade; clear it.
 			if(!CameraFade.IsFadeLock)
-				yield return CameraFade.Start(CameraFade.Mode.Out,0.5f);
+				yield return CameraFade.Start(CameraFade.Mode.Out,Constans.FadeInterval);
 			else
 				CameraFade.IsFadeLock = false;
 
