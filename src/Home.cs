@@ -163,9 +163,7 @@ public class Home : MonoBehaviour
 	public void OnOtherEscape()
 	{
 		isotherescape = true;
-		string url = string.Empty;
-		url = "https://goo.gl/rHvuzf";
-		Application.OpenURL(url);
+		Application.OpenURL("https://goo.gl/rHvuzf");
 	}
 
 

@@ -278,13 +278,7 @@ public class Stage08 : BaseGameManager
     public void OnScraping()
     {
         //条件を満たしていなければ終了
-        string seltag = GetItem.SelectedItem;
-        // True when the selected item is anything but the pencil. In that case the tap does
-        // nothing.
-        bool isdisplay = seltag != "鉛筆";
-
-        //条件を満たしていなければ終了
-        if (isdisplay == true)
+        if (GetItem.SelectedItem != "鉛筆")
             return;
 
         //表示中なら閉じる
@@ -301,8 +295,7 @@ public class Stage08 : BaseGameManager
         GetUpScreen.RemoveUpObj("鉛筆");
         EventLock(true, true);
 
-        IEnumerator c = IPencilScraping();
-        StartCoroutine(c);
+        StartCoroutine(IPencilScraping());
     }
 
     /// <summary>
@@ -340,8 +333,7 @@ public class Stage08 : BaseGameManager
     /// </summary>
     public void OnComa()
     {
-        string usetarget = GetItem.SelectedItem;
-        if (usetarget != "研いだ鉛筆")
+        if (GetItem.SelectedItem != "研いだ鉛筆")
             return;
 
         //表示中なら閉じる
@@ -368,8 +360,7 @@ public class Stage08 : BaseGameManager
 
         EventLock(true, true);
         coma_anima.enabled = true;
-        IEnumerator c = IUsePencil();
-        StartCoroutine(c);
+        StartCoroutine(IUsePencil());
     }
 
     /// <summary>
@@ -414,8 +405,7 @@ public class Stage08 : BaseGameManager
             // The lock is taken here, before the coroutine's first frame, so no input slips in
             // while it starts.
             EventLock(true, true);
-            IEnumerator c = IOpenShelf();
-            StartCoroutine(c);
+            StartCoroutine(IOpenShelf());
         }
     }
 
@@ -482,10 +472,8 @@ public class Stage08 : BaseGameManager
     /// </summary>
     public void OnBirdToy()
     {
-        string usetarget = GetItem.SelectedItem;
-
         //リモコン以外なら説明表示
-        if (usetarget != "リモコン")
+        if (GetItem.SelectedItem != "リモコン")
         {
             TextWindowShow_Common("鳥のおもちゃ");
             return;
@@ -502,8 +490,7 @@ public class Stage08 : BaseGameManager
 
         EventLock(true, true);
         birdtoy_anima.enabled = true;
-        IEnumerator c = IUseController();
-        StartCoroutine(c);
+        StartCoroutine(IUseController());
     }
 
     /// <summary>
@@ -529,8 +516,7 @@ public class Stage08 : BaseGameManager
     /// </summary>
     public void LeafAnimaFinish()
     {
-        IEnumerator c = ILeafAnimaFinish();
-        StartCoroutine(c);
+        StartCoroutine(ILeafAnimaFinish());
     }
 
     /// <summary>
@@ -567,8 +553,7 @@ public class Stage08 : BaseGameManager
             drawer_lock.IsAnswer = true;
 
             EventLock(true, true);
-            IEnumerator c = IOpenDrawer();
-            StartCoroutine(c);
+            StartCoroutine(IOpenDrawer());
         }
     }
 
@@ -652,8 +637,7 @@ public class Stage08 : BaseGameManager
             // Clear data is recorded as soon as the answer matches, before the door animation.
             GetClear.SetData();
 
-            IEnumerator c = IOpenDoor();
-            StartCoroutine(c);
+            StartCoroutine(IOpenDoor());
         }
     }
 

@@ -79,12 +79,10 @@ public class StageBehavior : MonoBehaviour {
 			shelf.OnTopCheck += () => {
 				// Top drawer check passes automatically from scene 4 on, otherwise it needs the
 				// stage 3 shelf flag.
-				bool ischk = SceneMerge.GetActiveSceneID() >= 4 || Session.GetBool("st3_shelf_open", false);
-				return ischk;
+				return SceneMerge.GetActiveSceneID() >= 4 || Session.GetBool("st3_shelf_open", false);
 			};
 			shelf.OnBottomCheck += () => {
-				bool ischk = Session.GetBool("st8_shelf_open", false);
-				return ischk;
+				return Session.GetBool("st8_shelf_open", false);
 			};
 		}
 
@@ -290,9 +288,7 @@ public class StageBehavior : MonoBehaviour {
 	}
 
 	public void InputFailed() {
-		string calltag = "入力_失敗";
-		calltag = PublicMethod.StringBuild(calltag);
-		manager.TextWindowShow("共通", calltag);
+		manager.TextWindowShow("共通", "入力_失敗");
 	}
 
 	public void OnSerif_Stage(string calltag) {

@@ -135,9 +135,7 @@ public class UINingu : MonoBehaviour, IUIObject
 		wordpoint.z = 0;
 
 		// Returns a single collider even where several overlap.
-		Collider2D hits = Physics2D.OverlapPoint(wordpoint);
-
-		return hits;
+		return Physics2D.OverlapPoint(wordpoint);
 	}
 	#endregion
 

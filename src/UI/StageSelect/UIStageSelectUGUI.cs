@@ -76,7 +76,6 @@ namespace UI.StageSelect
 			if (CameraFade.IsActive || istap)
 				return;
 			AdInterstitial.IsExclusion = false;
-			AdInterstitial.IsExclusion = false;
 			StartCoroutine (IOnButton ("Home"));
 		}
 
@@ -85,7 +84,7 @@ namespace UI.StageSelect
 			AudioController.StopMusic (0.5f);
 			istap = true;
 
-			AudioObject audio = AudioController.Play (scenename == "Home" ? "btn" : "btn");
+			AudioController.Play ("btn");
 			CameraFade.IsFadeLock = true;
 			yield return CameraFade.Trans (1, scenename);
 		}
