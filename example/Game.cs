@@ -155,7 +155,7 @@ namespace Example
 			item.StartDragging();
 			Host.Frame();
 			var bar = tool != null ? Build.Get<UINingu>(tool, "manager") : null;
-			Camera ui = bar != null ? Build.Get<Camera>(bar, "uicamera") : null, bg = bar != null ? Build.Get<Camera>(bar, "vimecamera") : null;
+			Camera ui = bar != null ? Build.Get<Camera>(bar, "uicamera") : null, bg = bar != null ? Build.Get<Camera>(bar, "bgcamera") : null;
 			Vector3 p = target.transform.position;
 			go.transform.position = ui != null && bg != null ? ui.ViewportToWorldPoint(bg.WorldToViewportPoint(p)) : p;
 			item.DragMove(new Vector2(0, 0));

@@ -41,20 +41,20 @@ public class AAFQMenu : MonoBehaviour
 			DontDestroyOnLoad(go);
 		}
 	}
-public static Font myf;
+public static Font arialfont;
 	
-	public static void changefont(UILabel a)
+	public static void changefont(UILabel label)
 	{
 		// One font is created on first use and shared by every label passed in.
-		if(myf==null){
-			myf=new Font(new string[]{"Arial"}, 1);
+		if(arialfont==null){
+			arialfont=new Font(new string[]{"Arial"}, 1);
 		}
-		if(a.font!=null)
+		if(label.font!=null)
 		{
 			
-			a.font=null;
+			label.font=null;
 		}
-		a.trueTypeFont=myf;
+		label.trueTypeFont=arialfont;
 	}
 	
 	public static void LogString(string text)
@@ -76,28 +76,28 @@ public static Font myf;
 	public void OnGUI ()
 	{
 	}
-	public static UI.UITextWindow basegm;
+	public static UI.UITextWindow textwindow;
 	
-	public static void textget(UI.UITextWindow a) {
+	public static void textget(UI.UITextWindow window) {
 		
 		if (debugRaycast==false)
 			debugRaycast =true;
 		// The first window passed in is kept; later calls reuse it even when given a different
 		// window.
-		if(basegm==null)
-			basegm=a;
+		if(textwindow==null)
+			textwindow=window;
 		// Overwrites out.txt in persistent data on every call, one text per line, with newlines
 		// written as [n].
 		string path =Application.persistentDataPath+"/out.txt";
 		System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
 		System.IO.StreamWriter sw = new System.IO.StreamWriter(fs);
-		foreach (EscapeSystem.TextDataAsset.LevelData leveldata in basegm.GetData.GetLevelList)
+		foreach (EscapeSystem.TextDataAsset.LevelData leveldata in textwindow.GetData.GetLevelList)
 		{
-			foreach (EscapeSystem.TextDataAsset.TextData item in leveldata.textdatas )
+			foreach (EscapeSystem.TextDataAsset.TextData textdata in leveldata.textdatas )
 			{
-				foreach (EscapeSystem.TextDataAsset.DataObj item2 in item.dataobjs)
+				foreach (EscapeSystem.TextDataAsset.DataObj dataobj in textdata.dataobjs)
 				{
-sw.WriteLine(item2.text.Replace("\n","[n]"));
+sw.WriteLine(dataobj.text.Replace("\n","[n]"));
 				}
 			}
 		}
@@ -145,17 +145,17 @@ return txt;
 	/// <summary>
 	/// Rewrites every story text in place; texts without a Chinese match stay as they are.
 	/// </summary>
-	public static void textinit(UI.UITextWindow a) {
+	public static void textinit(UI.UITextWindow window) {
 		
-		if(basegm==null)
-			basegm=a;
-		foreach (EscapeSystem.TextDataAsset.LevelData leveldata in basegm.GetData.GetLevelList)
+		if(textwindow==null)
+			textwindow=window;
+		foreach (EscapeSystem.TextDataAsset.LevelData leveldata in textwindow.GetData.GetLevelList)
 		{
-			foreach (EscapeSystem.TextDataAsset.TextData item in leveldata.textdatas )
+			foreach (EscapeSystem.TextDataAsset.TextData textdata in leveldata.textdatas )
 			{
-				foreach (EscapeSystem.TextDataAsset.DataObj item2 in item.dataobjs)
+				foreach (EscapeSystem.TextDataAsset.DataObj dataobj in textdata.dataobjs)
 				{
-					item2.text=GettranslateCN(item2.text);
+					dataobj.text=GettranslateCN(dataobj.text);
 				}
 			}
 		}

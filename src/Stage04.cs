@@ -269,10 +269,10 @@ public class Stage04 : BaseGameManager
             AudioController.Play("shelf_box_open");
 
         // Index 1 is the open box, index 0 the closed one; only that one stays active.
-        int length = isopen ? 1 : 0;
+        int showindex = isopen ? 1 : 0;
 
         for(int i = 0;i < bg03_boxs.Count;i++)
-            bg03_boxs[i].IsActive = i == length;
+            bg03_boxs[i].IsActive = i == showindex;
     }
 
     public void OnGetYarn()

@@ -64,7 +64,7 @@ public class UINingu : MonoBehaviour, IUIObject
 	/// <summary>
 	/// Set in Init. Hit tests need it.
 	/// </summary>
-	Camera vimecamera = null;
+	Camera bgcamera = null;
 	#endregion
 	#endregion
 
@@ -113,7 +113,7 @@ public class UINingu : MonoBehaviour, IUIObject
 
 		manager = _manager;
 
-		vimecamera = manager.GetCameraCon.GetBgCamera.GetCamera;
+		bgcamera = manager.GetCameraCon.GetBgCamera.GetCamera;
 
 		//由紀、零次ならバーを見えなくする
 		if (SceneMerge.GetActiveSceneID() == 1)
@@ -131,11 +131,11 @@ public class UINingu : MonoBehaviour, IUIObject
 
 		// Maps the item's UI-camera position to viewport space, then into the background camera's
 		// world space. z is zeroed for the 2D point test.
-		Vector3 wordpoint = vimecamera.ViewportToWorldPoint(viewpoint);
-		wordpoint.z = 0;
+		Vector3 worldpoint = bgcamera.ViewportToWorldPoint(viewpoint);
+		worldpoint.z = 0;
 
 		// Returns a single collider even where several overlap.
-		return Physics2D.OverlapPoint(wordpoint);
+		return Physics2D.OverlapPoint(worldpoint);
 	}
 	#endregion
 
